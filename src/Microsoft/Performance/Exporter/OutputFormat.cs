@@ -1,0 +1,8 @@
+namespace Microsoft.Performance.Exporter
+{
+    public enum OutputFormat
+    {
+        Csv,
+        Xml,
+    }
+}
