@@ -21,8 +21,22 @@ namespace Microsoft.Performance.Exporter
         /// <summary>Writes the tables of the loaded traces.</summary>
         public abstract void Export(IReadOnlyDictionary<DataSourceWithOptions, ProcessedTrace> traces, ExportOutputOptions options);
 
-        /// <summary>Writes the columns of one trace's table, with the slot in the file name where there are several traces.</summary>
-        protected void Write(ExportOutputOptions options, DataSourceWithOptions trace, Table table, string preset, IReadOnlyList<string> columns)
+        /// <summary>Writes the columns (null for all) of the table of each trace, with the slot in the file name where there are several traces.</summary>
+        protected void Write(
+            IReadOnlyDictionary<DataSourceWithOptions, ProcessedTrace> traces,
+            ExportOutputOptions options,
+            Guid guid,
+            string preset,
+            IReadOnlyList<string> columns)
+        {
+            foreach (var trace in DataSourcesWithOptions)
+            {
+                var table = traces[trace].Tables.Single(t => t.Descriptor.Guid == guid);
+                WriteTable(options, trace, table, preset, columns ?? table.Columns);
+            }
+        }
+
+        private void WriteTable(ExportOutputOptions options, DataSourceWithOptions trace, Table table, string preset, IReadOnlyList<string> columns)
         {
             var indexes = columns.Select(column => Array.IndexOf(table.Columns, column)).ToArray();
             if (indexes.Contains(-1))

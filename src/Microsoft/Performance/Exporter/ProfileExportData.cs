@@ -52,10 +52,7 @@ namespace Microsoft.Performance.Exporter
         {
             foreach (var (table, preset, columns) in presets)
             {
-                foreach (var trace in DataSourcesWithOptions)
-                {
-                    Write(options, trace, traces[trace].Tables.Single(t => t.Descriptor.Guid == table), preset, columns);
-                }
+                Write(traces, options, table, preset, columns);
             }
         }
     }

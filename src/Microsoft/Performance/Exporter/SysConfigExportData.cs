@@ -51,11 +51,7 @@ namespace Microsoft.Performance.Exporter
         {
             foreach (var guid in tables)
             {
-                foreach (var trace in DataSourcesWithOptions)
-                {
-                    var table = traces[trace].Tables.Single(t => t.Descriptor.Guid == guid);
-                    Write(options, trace, table, null, table.Columns);
-                }
+                Write(traces, options, guid, null, null);
             }
         }
     }
