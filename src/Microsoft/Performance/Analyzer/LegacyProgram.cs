@@ -409,6 +409,7 @@ namespace Microsoft.Performance.Analyzer
                     ErrorType.System,
                     "No data to export was specified"
                 );
+                CommandLineErrorEventWritten = true;
             }
 
             if (helpMode)
