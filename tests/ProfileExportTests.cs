@@ -49,7 +49,7 @@ namespace Microsoft.Performance.Analyzer.Tests
             Assert.Contains("is not offered by the processing source xperf", error);
 
             File.WriteAllText("column.wpaProfile", Profile(("P", "Process,Size")));
-            (code, output, error) = Run("-i", "t.etl", "-profile", "column.wpaProfile");
+            (code, _, error) = Run("-i", "t.etl", "-profile", "column.wpaProfile");
             Assert.Equal((1, "Table Generic Events has no column Size\n"), (code, error));
         }
     }

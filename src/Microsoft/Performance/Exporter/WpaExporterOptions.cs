@@ -1,7 +1,6 @@
 namespace Microsoft.Performance.Exporter
 {
     using Microsoft.Performance.Shell.CommandLines;
-    using Microsoft.Performance.Shell.TraceLoading;
     using Main = Microsoft.Performance.Shell.CommandLines.CommandLine.MainOptions.Ids;
     using XPerf = Microsoft.Performance.Shell.TraceLoading.XPerfCustomDataExtensions.XPerfOptions.Ids;
 
